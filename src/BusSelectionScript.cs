@@ -164,6 +164,10 @@ public class BusSelectionScript : MonoBehaviour {
 
 	void HideAllVehicles()
 	{
+		foreach (GameObject car in Cars)
+		{
+			car.SetActive(false);
+		}
 	}
 	
 	// cars change functions      
@@ -236,6 +240,8 @@ public class BusSelectionScript : MonoBehaviour {
 	public void BusStatus(int busNumber)
 	{
 		
+		HideAllVehicles ();
+		Cars [busNumber - 1].SetActive (true);
 		SelectedVideStatus ();
 		// Bus 1 is free, so it never reads a status or a price.
 		if (busNumber != 1) 
