@@ -77,7 +77,7 @@ public static class Program
 		}
 		if (game != null)
 		{
-			shows = game.levelText.text + ", bus " + VehicleManager.SelectedCar.name + ", time " + game.TimeText.text
+			shows = game.levelText.text + ", bus " + VehicleManager.SelectedCar.name + " at " + VehicleManager.SelectedCar.transform.position + ", time " + game.TimeText.text
 				+ ", checkpoints " + LevelsHandlerScript.point + ", parking " + GameObject.Find("FillBar").GetComponent<Image>().fillAmount
 				+ ", cash " + PlayerPrefs.GetInt("Cash") + ", levels " + PlayerPrefs.GetInt("T_Levels", 1) + ", on: "
 				+ On(game.TimeText.transform.parent.gameObject, game.CompleteDialog, game.FailDialog, game.PauseDialouge, GameObject.Find("StuntFailedDialouge"), GameObject.Find("Canvas"));

@@ -4,6 +4,9 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
+/// <summary>
+/// The bus selection screen's jobs, played through the screen that example/ builds.
+/// </summary>
 public class BusSelectionTests : FreshInstall
 {
 	BusSelectionScript shop;

@@ -4,6 +4,9 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
+/// <summary>
+/// The gameplay screen's jobs, played through the screen that example/ builds, with bus 3.
+/// </summary>
 public class GamePlayTests : FreshInstall
 {
 	GamePlayScript game;
