@@ -47,9 +47,9 @@ namespace UnityEngine
 				{
 					b.Call("Update");
 				}
-				var due = invokes.Where(i => i.due <= time + 1e-4).OrderBy(i => i.due).FirstOrDefault();
-				for (; due.target != null; due = invokes.Where(i => i.due <= time + 1e-4).OrderBy(i => i.due).FirstOrDefault())
+				while (invokes.Any(i => i.due <= time + 1e-4))
 				{
+					var due = invokes.Where(i => i.due <= time + 1e-4).MinBy(i => i.due);
 					invokes.Remove(due);
 					due.target.Call(due.method);
 				}
