@@ -154,7 +154,7 @@ public class GamePlayScript : MonoBehaviour
 			TimeText.text = ToMinuteSeconds(currentTime);
 		}
 		
-		else if(GameStart && !GameComplete && currentTime <= 0)
+		else if(GameStart && !GameComplete && currentTime <= 0 && PlayerPrefs.GetInt ("ModeSelection") == 0)
 		{
 			FindObjectOfType<pointScript>().ShowStuntDialouge();
 			

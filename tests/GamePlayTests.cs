@@ -87,6 +87,10 @@ public class GamePlayTests : FreshInstall
 		Wait(5);
 		Assert.Equal(0.5f, Object.FindObjectOfType<pointScript>().videoBar.fillAmount, 1);
 		Assert.False(game.failedImg.enabled);
+		Play(mode: 1);
+		GamePlayScript.currentTime = 0.05f;
+		Wait(0.2f);
+		Assert.False(On("StuntFailedDialouge") || GamePlayScript.GameComplete);
 	}
 
 	[Fact]
