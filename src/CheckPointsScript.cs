@@ -17,8 +17,8 @@ public class CheckPointsScript : MonoBehaviour
 	bool chakpoint;
 
 	GameObject Controls;
-	AudioSource ad;
-	AudioSource ad1;
+	AudioSource loseSound;
+	AudioSource checkPointSound;
 
 	bool gameEnd;
 
@@ -26,8 +26,8 @@ public class CheckPointsScript : MonoBehaviour
 		
 	{
 		gameEnd=false;
-		ad =  GameObject.Find("LoseAudioEffect").GetComponent<AudioSource>();
-		ad1 = GameObject.Find("checkPointSoundEffect").GetComponent<AudioSource>();
+		loseSound =  GameObject.Find("LoseAudioEffect").GetComponent<AudioSource>();
+		checkPointSound = GameObject.Find("checkPointSoundEffect").GetComponent<AudioSource>();
 		Controls = GameObject.Find ("Controls");
 		
 		chakpoint = false; cashPrice = 0;
@@ -44,7 +44,7 @@ public class CheckPointsScript : MonoBehaviour
 			// Deactivating the light makes each checkpoint fire only once.
 			other.gameObject.SetActive(false);
 			chakpoint = true;
-			ad1.Play();
+			checkPointSound.Play();
 			Invoke ("ReseTimeFun",1);
 		}
 	}
@@ -64,7 +64,7 @@ public class CheckPointsScript : MonoBehaviour
 			// Relies on the selected bus's child order: child 3 is switched on at a crash.
 			VehicleManager.SelectedCar.transform.GetChild(3).gameObject.SetActive(true);
 			VehicleManager.SelectedCar.GetComponent<Rigidbody> ().isKinematic = true;
-			ad.Play();
+			loseSound.Play();
 			Controls.SetActive(false);
 			gameEnd=true;
 			GamePlayScript.GameStart = false;

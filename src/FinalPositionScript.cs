@@ -17,7 +17,7 @@ public class FinalPositionScript : MonoBehaviour
 
 	GameObject MainCam;
 	GameObject Controls;
-	GameObject ad;
+	GameObject winnerSound;
 
 
 	bool gameEnd;
@@ -25,8 +25,8 @@ public class FinalPositionScript : MonoBehaviour
 	void Start()
 	{
 		gameEnd=false;
-		ad =  GameObject.Find("WinnerAudioEffect");
-		ad.SetActive(false);
+		winnerSound =  GameObject.Find("WinnerAudioEffect");
+		winnerSound.SetActive(false);
 		Controls = GameObject.Find ("Controls");
 		MainCam = GameObject.Find ("MainCamera");
 		first= true;
@@ -107,7 +107,7 @@ public class FinalPositionScript : MonoBehaviour
 				VehicleManager.SelectedCar.transform.GetChild(2).gameObject.SetActive(true);
 				VehicleManager.SelectedCar.transform.GetChild(4).gameObject.SetActive(true);
 				MainCam.SetActive(false);
-				ad.SetActive(true);
+				winnerSound.SetActive(true);
 				gameEnd= true;
 				GamePlayScript.GameStart =false;
 				Invoke("ShowGameFun", 0.3f);

@@ -6,9 +6,9 @@ using UnityEngine.Advertisements;
 
 public class pointScript : MonoBehaviour
 {
-	AudioSource ad1;
-	AudioSource ad2;
-	AudioSource ad3;
+	AudioSource checkPointSound;
+	AudioSource winnerSound;
+	AudioSource loseSound;
 	int nextPoint;
 	public static bool over;
 	LevelsHandlerScript lv;
@@ -24,9 +24,9 @@ public class pointScript : MonoBehaviour
 	{
 		lv = FindObjectOfType<LevelsHandlerScript>();
 		gm = FindObjectOfType<GamePlayScript>();
-		ad1 = GameObject.Find("checkPointSoundEffect").GetComponent<AudioSource>();
-		ad2 = GameObject.Find("winerSoundEffect").GetComponent<AudioSource>();
-		ad3 = GameObject.Find("LoseAudioEffect").GetComponent<AudioSource>();
+		checkPointSound = GameObject.Find("checkPointSoundEffect").GetComponent<AudioSource>();
+		winnerSound = GameObject.Find("winerSoundEffect").GetComponent<AudioSource>();
+		loseSound = GameObject.Find("LoseAudioEffect").GetComponent<AudioSource>();
 		nextPoint = 0;
 		// These flags are static and shared by every instance, so they are reset here for each new
 		// run.
@@ -65,12 +65,12 @@ public class pointScript : MonoBehaviour
 			other.gameObject.SetActive(false);
 			LevelsHandlerScript.point++;
 			lv.EnableNextPoint();
-			ad1.Play();
+			checkPointSound.Play();
 		}
 		// Checking the over flag stops a finish after a crash, and stops a crash after a finish.
 		if (other.gameObject.tag == "finalPos" && !over)
 		{
-			ad2.Play();
+			winnerSound.Play();
 			other.gameObject.transform.GetChild(0).gameObject.SetActive(true);
 			VehicleManager.SelectedCar.GetComponent<Rigidbody>().isKinematic = true;
 			FindObjectOfType<GamePlayScript>().ShowGameComplete();
@@ -80,7 +80,7 @@ public class pointScript : MonoBehaviour
 		{
 			over = true;
 			timlimit = true;
-			ad3.Play();
+			loseSound.Play();
 			ShowStuntDialouge();
 			GamePlayScript.GameComplete = true;
 
@@ -111,7 +111,7 @@ public class pointScript : MonoBehaviour
 		{
 			over = true;
 			timlimit = true;
-			ad3.Play();
+			loseSound.Play();
 			ShowStuntDialouge();
 			GamePlayScript.GameComplete = true;
 		}	
