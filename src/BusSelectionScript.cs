@@ -32,11 +32,11 @@ public class BusSelectionScript : MonoBehaviour {
 	public static int CurrentTruck;
 	public int[] busPrices;
 	public GameObject[] Cars;
-	ChangeCameraScript chang;
+	ChangeCameraScript changeCamera;
 
 	void Start()
 	{
-		chang = FindObjectOfType<ChangeCameraScript> ();
+		changeCamera = FindObjectOfType<ChangeCameraScript> ();
 
 	}
 	
@@ -98,7 +98,7 @@ public class BusSelectionScript : MonoBehaviour {
 			}
 		}
 	}
-	void ShowAcahrGhost()
+	void ShowChartboostInterstitial()
 	{
 		Chartboost.showInterstitial(CBLocation.LevelStart);
 		Debug.Log("Cache Intertisitial in main menu"+CBLocation.LevelStart);
@@ -201,8 +201,8 @@ public class BusSelectionScript : MonoBehaviour {
 			currentCar--;
 		}
 		BusStatus(currentCar);
-		chang.MovetoLeft();
-		chang.ChangeCameraAngel(currentCar);
+		changeCamera.MovetoLeft();
+		changeCamera.ChangeCameraAngel(currentCar);
 
 	}
 	
@@ -232,8 +232,8 @@ public class BusSelectionScript : MonoBehaviour {
 			currentCar++;
 		}
 		BusStatus(currentCar);
-		chang.MovetoRight();
-		chang.ChangeCameraAngel(currentCar);
+		changeCamera.MovetoRight();
+		changeCamera.ChangeCameraAngel(currentCar);
 	}
 	#endregion
 
@@ -343,7 +343,6 @@ public class BusSelectionScript : MonoBehaviour {
 			PlayerPrefs.SetInt("SelectedCar",currentCar);
 			
 			
-			int level1 = PlayerPrefs.GetInt("C_Level");
 			Application.LoadLevel("LevelSelection");
 			Loading.SetActive(true);
 		}
