@@ -45,21 +45,21 @@ public class GamePlayScript : MonoBehaviour
 
 
 		// Controls defaults to 1 when unset. Value 3 hides both control children.
-		int intvalue=PlayerPrefs.GetInt("Controls",1);
-		if (intvalue == 1) 
+		int controlsLayout=PlayerPrefs.GetInt("Controls",1);
+		if (controlsLayout == 1) 
 		{
 			print ("Control 1");
 			Controls.transform.GetChild(0).gameObject.SetActive(true);
 			Controls.transform.GetChild(1).gameObject.SetActive(false);
 		}
-		else if (intvalue == 2) 
+		else if (controlsLayout == 2) 
 		{
 			print ("Control 2");
 			Controls.transform.GetChild(0).gameObject.SetActive(false);
 			Controls.transform.GetChild(1).gameObject.SetActive(true);
 		}
 		
-		else if (intvalue == 3) 
+		else if (controlsLayout == 3) 
 		{
 			print ("Control 3");
 			Controls.transform.GetChild(0).gameObject.SetActive(false);
